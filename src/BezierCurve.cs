@@ -1,0 +1,27 @@
+using UnityEngine;
+
+class BezierCurve
+{
+    readonly Vector3[] _p = new Vector3[4];
+
+    public void Init(Vector3 from, Vector3 to) 
+    {
+        _p[0] = from;
+        // Leaves from a little toward the target and down, then comes in from beyond it and above.
+        _p[1] = from + (from.x < to.x ? Vector3.right * 0.2f : Vector3.left * 0.2f) + Vector3.down * 0.1f;
+        _p[2] = to + (from.x > to.x ? Vector3.right * 1f : Vector3.left * 1f) + Vector3.up * 0.3f;
+        _p[3] = to;
+    }
+
+    /* t is a value that goes from 0 to 1 */
+    public Vector3 GetPointAtTime(float t) 
+    {
+        // (1-t)^3 p0 + 3(1-t)^2 t p1 + 3(1-t) t^2 p2 + t^3 p3; t=0 gives from, t=1 gives to.
+        float cub = 1 - t;
+        float squar = t * t;
+        float squar2 = cub * cub;
+        float cub2 = squar2 * cub;
+        float squar3 = squar * t;
+        return (cub2 * _p[0]) + 3.0f * squar2 * t * _p[1] + 3.0f * cub * squar *  _p[2] + squar3 * _p[3];
+    }
+}

@@ -1,0 +1,148 @@
+/// <summary>
+/// Shop row for one piece of gear, with an optional use button.
+/// </summary>
+internal class BoostItem : ExtMonoBeh
+{
+    [UnityEngine.SerializeField]
+    private Equip _type;
+
+    private UnityEngine.UI.Text _count;
+
+    private UnityEngine.UI.Text _price;
+
+    private UnityEngine.UI.Button _buy;
+
+    private UnityEngine.UI.Button _use;
+
+    private void Awake()
+    {
+        this._count = this.GetChild<UnityEngine.UI.Text>("txt_val");
+        this._price = this.GetChild<UnityEngine.UI.Text>("txt_support_coin");
+        this._buy = this.GetChild<UnityEngine.UI.Button>("btn_buy");
+        this._buy.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnBuyClick));
+        this._use = this.GetChild<UnityEngine.UI.Button>("btn_use");
+        if (this._use != null)
+        {
+            this._use.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnUseClick));
+        }
+        // Overall rows start hidden.
+        if (this._type == Equip.Overall)
+        {
+            this.Visible = false;
+        }
+        return;
+    }
+
+    /// <summary>
+    /// Puts this gear into the first empty slot. If every slot is taken, nothing happens.
+    /// </summary>
+    private void OnUseClick()
+    {
+        var index = -1;
+        for (var i = 0; i < GameData.Equips.Length; i++)
+        {
+            if (GameData.Equips[i] == Equip.None)
+            {
+                index = i;
+                break;
+            }
+        }
+        if (this._type == Equip.Helmet)
+        {
+            if (index >= 0)
+            {
+                GameData.Equips[index] = Equip.Helmet;
+            }
+        }
+        else if (this._type == Equip.Umbrella)
+        {
+            if (index >= 0)
+            {
+                GameData.Equips[index] = Equip.Umbrella;
+            }
+        }
+        else if (index >= 0)
+        {
+            GameData.Equips[index] = Equip.Overall;
+        }
+        return;
+    }
+
+    private void OnBuyClick()
+    {
+        var index = -1;
+        for (var i = 0; i < GameData.Equips.Length; i++)
+        {
+            if (GameData.Equips[i] == Equip.None)
+            {
+                index = i;
+                break;
+            }
+        }
+        // Only the first entry of each price array is used.
+        var price = 0;
+        if (this._type == Equip.Helmet)
+        {
+            price = DataStorage.Params.HelmetPrice[0];
+        }
+        else if (this._type == Equip.Umbrella)
+        {
+            price = DataStorage.Params.UmbrellaPrice[0];
+        }
+        else
+        {
+            price = DataStorage.Params.SuitPrice[0];
+        }
+        // The screen name carries the shortfall. With price 100 and 70 coins it is "not_enough
+        // coin 30".
+        if (DataStorage.Player.Coins < price)
+        {
+            GameContext.Instance.SwitchScreen("not_enough coin " + (price - DataStorage.Player.Coins));
+            return;
+        }
+        DataStorage.Player.Pay(ResType.Coin, price, ResPlace.Equip, this._type.ToString());
+        return;
+    }
+
+    /// <summary>
+    /// Recounts equipped gear every frame, so the buttons follow slot changes made anywhere.
+    /// </summary>
+    private void Update()
+    {
+        var helmets = 0;
+        var umbrellas = 0;
+        var overalls = 0;
+        for (var i = 0; i < GameData.Equips.Length; i++)
+        {
+            if (GameData.Equips[i] == Equip.Helmet)
+            {
+                helmets++;
+            }
+            if (GameData.Equips[i] == Equip.Umbrella)
+            {
+                umbrellas++;
+            }
+            if (GameData.Equips[i] == Equip.Overall)
+            {
+                overalls++;
+            }
+        }
+        // Slots that hold none of the three gear types count as free.
+        var free = GameData.Equips.Length - helmets - umbrellas - overalls;
+        var count = 0;
+        var price = 0;
+        if (this._count != null)
+        {
+            this._count.text = count.ToString();
+        }
+        this._price.text = price.ToString();
+        // When there is no use button, the buy button always stays shown.
+        this._buy.gameObject.SetActive(count == 0 || free == 0 || this._use == null);
+        if (this._use != null)
+        {
+            // Use and buy are never shown together.
+            this._use.gameObject.SetActive(this._buy.gameObject.activeSelf == false);
+        }
+        return;
+    }
+}

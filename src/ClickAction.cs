@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Data-only component holding action, node and sound names.
+/// </summary>
+class ClickAction : MonoBehaviour 
+{
+    public string Action;
+    public string Node;
+    public string Sound;
+}
