@@ -31,6 +31,7 @@ class AutoHider : ExtMonoBeh
         _tween = new TweenWait(_delay, _ => {
             Visible = false;
         });
+        TimersManager.Add(_tween);
     }
 
     public Vector3 LocalPos

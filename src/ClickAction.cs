@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Data-only component holding action, node and sound names.
 /// </summary>
-class ClickAction : MonoBehaviour 
+public class ClickAction : MonoBehaviour 
 {
     public string Action;
     public string Node;

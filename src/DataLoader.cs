@@ -70,6 +70,8 @@ internal class DataLoader : ExtMonoBeh
         iman.OnPurchase += OnPurchase;
 
         new CmdLogin().DoIt();
+        new CmdOther().DoIt();
+        new CmdNews().DoIt();
         _isLoaded = true;
     }
 

@@ -25,7 +25,7 @@ class EndPopup : GuiScreen
         GameContext.Controller.CarsSoundPause(true);
         if (GameData.ArcadeMission != null)
             ShowNode ("node_mission_end");
-        else if (GameData.LevelData == null)
+        else if (GameData.ArcadeTask == null)
             ShowNode(_nodeEnd);
         else
             ShowNode(_taskEnd);

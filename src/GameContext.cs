@@ -109,6 +109,8 @@ internal class GameContext : ScreenManager
             }
             else if (GameData.IsSurvive)
             {
+                Level = new LevelModel();
+                Level.Load(utils.JSON.Parse(Resources.Load<TextAsset>("levels/survival").text));
             }
             else
             {

@@ -231,7 +231,7 @@ public class GameWnd : GuiScreen
             bool isValid = true;
             // In arcade with a user task, only dodges matching the task's vehicle type score.
             // Non-dodge tasks score none.
-            if (DataLoader.IsArcade && GameData.UserArcadeTask != null)
+            if (DataLoader.IsArcade && GameData.ArcadeTask != null)
             {
                 if(!GameData.UserArcadeTask.Task.IsDodge())
                 {
@@ -269,7 +269,7 @@ public class GameWnd : GuiScreen
                         .Add(new TweenWait(0, x => GameContext.Instance.CurScores += scores*
                             (GameContext.Controller.Bonuses.IsActive(BonusType.X2) ? 2 : 1)))
                         .Add(new TweenFade(0.3f, txt, 0))
-                        .Add(new TweenWait(0.1f, x => DestroyImmediate(txt.gameObject)));
+                        .Add(new TweenWait(0.1f, x => DestroyImmediate(txt.gameObject))).DoAlive();
                 }
             }
         }

@@ -68,7 +68,7 @@ internal class ShopWnd : GuiScreen
             ShowParams();
         }else
         if (btn == "btn_up") {
-            Manager.SwitchScreen("upgrade");
+            Manager.SwitchScreen("upgrade  " + _curFlyer);
         }else
         if (btn == "btn_buy") {
             var param = DataStorage.Bugs[DataStorage.Flyers[_curFlyer]];

@@ -62,7 +62,7 @@ class TaskItem : ExtMonoBeh
     {
         _task = null;
         _arcade = task;
-        if (_arcade.Task.Type == TaskType.Undefined)
+        if (_arcade.Task.Type == ArcadeTaskType.None)
         {
             _empty.Visible = true;
             _empty.Setup(_arcade);

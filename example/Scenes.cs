@@ -1,0 +1,42 @@
+// The host's part: builds the root objects of each scene the scripts load, as the Unity player would
+// open them. Only what the scripts need is made.
+using UnityEngine;
+
+public static class Scenes
+{
+    /// <summary>Registers a builder for every scene the scripts load.</summary>
+    public static void Register(string runMode = "Survive")
+    {
+        Host.RegisterScene("loading", () =>
+        {
+            Host.Spawn("Main Camera: Camera");
+            Host.Spawn("DataLoader: DataLoader _gameRunMode=" + runMode);
+            Host.Spawn("LoadingContext: LoadingContext StartScreen=loading");
+        });
+        Host.RegisterScene("interim", () =>
+        {
+            Host.Spawn("InterimContext: InterimContext");
+        });
+        Host.RegisterScene("menu", () =>
+        {
+            Host.Spawn("Main Camera: Camera");
+            Host.Spawn("SkyView: SkyView");
+            Host.Spawn("PlayerLoader: PlayerLoader");
+            Host.Spawn("GuiSet: GuiSet");
+            Host.Spawn("MenuContext: MenuContext StartScreen=menu\n  Music: AudioSource");
+        });
+        Host.RegisterScene("runner", () => BuildGame(null));
+        Host.RegisterScene("arcade", () => BuildGame("$levels/arcade"));
+    }
+
+    private static void BuildGame(string block)
+    {
+        Host.Spawn("Main Camera: Camera");
+        Host.Spawn("SkyView: SkyView");
+        Host.Spawn("PlayerLoader: PlayerLoader");
+        Host.Spawn("Over\n  whop: Image");
+        Host.Spawn("GameContext: GameContext StartScreen=game PivotPoint=@PivotPoint NitroFx=@NitroFx RainFx=@RainFx"
+            + (block == null ? "" : " _block=" + block)
+            + "\n  GameMusic: AudioSource\n  PivotPoint\n  NitroFx\n  RainFx");
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A view element shown and hidden through Visible.
+/// </summary>
+class Animatroller : ExtMonoBeh
+{
+}
