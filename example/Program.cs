@@ -53,7 +53,11 @@ public static class Game
             }
         }
         Scenes.Register();
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        // Opening a game scene first passes through loading, which comes back to it.
+        LoadingContext.LoadScene = scene;
+        // The race scene opened by itself is a survival race: no level was chosen.
+        GameData.IsSurvive = scene == "runner";
+        UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
         Host.Frames(2);
     }
 
@@ -132,8 +136,7 @@ public static class Game
         var toggle = t.GetComponent<Toggle>();
         if (toggle != null)
             info.Append(toggle.isOn ? " [on]" : " [off]");
-        if (info.Length > 0 || t.GetComponent<GuiScreen>() != null)
-            sb.Append(' ', depth * 2).Append(t.name).Append(info).Append('\n');
+        sb.Append(' ', depth * 2).Append(t.name).Append(info).Append('\n');
         foreach (Transform c in t)
         {
             if (c.gameObject.activeSelf)

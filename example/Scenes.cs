@@ -20,7 +20,7 @@ public static class Scenes
         Host.RegisterScene("menu", () =>
         {
             Host.Spawn("Main Camera: Camera");
-            Host.Spawn("SkyView: SkyView");
+            Host.Spawn(Sky);
             Host.Spawn("PlayerLoader: PlayerLoader");
             Host.Spawn("GuiSet: GuiSet");
             Host.Spawn("MenuContext: MenuContext StartScreen=menu\n  Music: AudioSource");
@@ -29,10 +29,12 @@ public static class Scenes
         Host.RegisterScene("arcade", () => BuildGame("$levels/arcade"));
     }
 
+    private const string Sky = "SkyView: SkyView\n  0: Image\n  6: Image\n  12: Image\n  18: Image\n  24: Image";
+
     private static void BuildGame(string block)
     {
         Host.Spawn("Main Camera: Camera");
-        Host.Spawn("SkyView: SkyView");
+        Host.Spawn(Sky);
         Host.Spawn("PlayerLoader: PlayerLoader");
         Host.Spawn("Over\n  whop: Image");
         Host.Spawn("GameContext: GameContext StartScreen=game PivotPoint=@PivotPoint NitroFx=@NitroFx RainFx=@RainFx"

@@ -24,8 +24,9 @@ class CarView : ExtMonoBeh
     }
 
     /// <summary>
-    /// Moves toward the flyer by vel * dt on z and eases x toward sidePos at sideVel; a magnet pull
-    /// overrides both.
+    /// Moves toward the flyer by vel * dt on z (an arcade pickup gets the flyer's speed, a road car
+    /// its obstacle's speed-up while the flyer is near) and eases x toward sidePos at sideVel; a
+    /// magnet pull overrides both.
     /// </summary>
     public void DoUpdate(float dt, float vel, float sideVel, float sidePos)
     {

@@ -5,8 +5,9 @@ using UnityEngine.UI;
 /// <summary>
 /// A screen made by ScreenManager, or a node: a direct child object of a screen, shown and hidden
 /// by it (a node may itself be a GuiScreen with nodes of its own). Each Button below whose nearest
-/// GuiScreen is this one calls OnBtnClick with the button's object name and its ClickAction;
-/// buttons of a TopPlacer bar are left to the bar, which wires them itself.
+/// GuiScreen is this one is wired, at the first show, to OnBtnClick with the button's object name
+/// and its ClickAction; the bar of a TopPlacer (on its own object below the screen) wires its
+/// buttons itself, so they are left out.
 /// </summary>
 public class GuiScreen : ExtMonoBeh
 {

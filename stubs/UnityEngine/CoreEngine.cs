@@ -375,7 +375,7 @@ namespace UnityEngine
         }
 
         // Copies a hierarchy (or an asset) the way Unity's Instantiate does.
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion? rotation = null)
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
@@ -395,11 +395,6 @@ namespace UnityEngine
             if (parent != null)
             {
                 clone.transform.SetParent(parent, worldPositionStays);
-            }
-            if (position.HasValue)
-            {
-                clone.transform.position = position.Value;
-                clone.transform.rotation = rotation.Value;
             }
             clone.SceneName = ActiveScene;
             Adopt(clone);

@@ -43,24 +43,9 @@ namespace UnityEngine
             return (T)Engine.Instantiate(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Instantiate(original, parent, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)Engine.Instantiate(original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Engine.Instantiate(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Instantiate(original, parent, false);
         }
 
         public static bool operator ==(Object a, Object b)
@@ -99,11 +84,6 @@ namespace UnityEngine
         internal bool Asset;
         // Scene name of a root object (children belong to their root's scene).
         internal string SceneName;
-
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
             : this(name, false)
@@ -183,23 +163,16 @@ namespace UnityEngine
             return Components.Find(type.IsInstanceOfType);
         }
 
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            var list = new List<T>();
-            Collect(list, false, true);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(list, includeInactive, false);
+            Collect(list, includeInactive);
             return list.ToArray();
         }
 
@@ -215,9 +188,9 @@ namespace UnityEngine
             return default(T);
         }
 
-        private void Collect<T>(List<T> list, bool includeInactive, bool selfOnly)
+        private void Collect<T>(List<T> list, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy && !selfOnly)
+            if (!includeInactive && !activeInHierarchy)
             {
                 return;
             }
@@ -228,13 +201,9 @@ namespace UnityEngine
                     list.Add(t);
                 }
             }
-            if (selfOnly)
-            {
-                return;
-            }
             foreach (Transform child in transform.Children)
             {
-                child.gameObject.Collect(list, includeInactive, false);
+                child.gameObject.Collect(list, includeInactive);
             }
         }
 
@@ -285,14 +254,9 @@ namespace UnityEngine
             return Owner.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            return Owner.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return Owner.GetComponentInChildren<T>(includeInactive);
+            return Owner.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -325,11 +289,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return Live; }
-        }
-
         internal override bool IsEnabled
         {
             get { return m_Enabled; }
@@ -345,12 +304,10 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine)
         {
-            routine.Done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.Coroutines.ForEach(c => c.Done |= ReferenceEquals(c.Owner, this));
+            if (routine != null)
+            {
+                routine.Done = true;
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, Input, KeyCode, Application, Debug, PlayerPrefs and JsonUtility.
+// Stand-in for the Unity engine: Time, Input, KeyCode, Application, Debug and JsonUtility.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,28 +16,11 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static int frameCount { get; private set; }
-
-        public static float time
-        {
-            get { return (float)Now; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)Unscaled; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)Unscaled; }
-        }
+        internal static int frameCount;
 
         internal static void Advance(float step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             Now += deltaTime;
             Unscaled += step;
@@ -47,7 +30,7 @@ namespace UnityEngine
         {
             Now = Unscaled = 0;
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             frameCount = 0;
         }
     }
@@ -85,11 +68,6 @@ namespace UnityEngine
             return _keys.Contains(key);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return _keys.Contains(key) && !_lastKeys.Contains(key);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return !_keys.Contains(key) && _lastKeys.Contains(key);
@@ -103,11 +81,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button)
         {
             return button == 0 && _mouse && !_lastMouse;
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && !_mouse && _lastMouse;
         }
 
         internal static void Latch()
@@ -178,11 +151,6 @@ namespace UnityEngine
             get { return "com.example.runner"; }
         }
 
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
         public static SystemLanguage systemLanguage
         {
             get { return SystemLanguage.English; }
@@ -232,92 +200,6 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
-        }
-    }
-
-    /// <summary>
-    /// Kept in playerprefs.json in the host's data folder, written on every change.
-    /// </summary>
-    public static class PlayerPrefs
-    {
-        private static Dictionary<string, string> _values;
-
-        private static string FilePath
-        {
-            get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); }
-        }
-
-        private static Dictionary<string, string> Values
-        {
-            get
-            {
-                if (_values == null)
-                {
-                    _values = File.Exists(FilePath)
-                        ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath))
-                        : new Dictionary<string, string>();
-                }
-                return _values;
-            }
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values.ContainsKey(key);
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out string value) ? int.Parse(value) : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out string value) ? float.Parse(value, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Values[key] = value;
-            Save();
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            SetString(key, value.ToString());
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            SetString(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
-        public static void Save()
-        {
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
-        }
-
-        // Forgets what was read, so the next use reads the (possibly new) data folder.
-        internal static void Reset()
-        {
-            _values = null;
         }
     }
 

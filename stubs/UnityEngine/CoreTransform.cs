@@ -50,7 +50,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return Parent; }
-            set { SetParent(value, true); }
         }
 
         public Transform root
@@ -85,11 +84,6 @@ namespace UnityEngine
             return t;
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             Vector3 pos = position;
@@ -118,29 +112,9 @@ namespace UnityEngine
             parent?.Children.Add(this);
         }
 
-        public int GetSiblingIndex()
-        {
-            return Parent == null ? 0 : Parent.Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (Parent == null)
-            {
-                return;
-            }
-            Parent.Children.Remove(this);
-            Parent.Children.Insert(Mathf.Clamp(index, 0, Parent.Children.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling()
         {
-            SetSiblingIndex(int.MaxValue);
+            Attach(Parent);
         }
 
         public Vector3 TransformPoint(Vector3 point)

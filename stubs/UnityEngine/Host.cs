@@ -40,8 +40,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys every object (OnDisable / OnDestroy), forgets the scenes, and resets time,
-        /// input, loaded resources and PlayerPrefs read so far. ResourcesRoot, FrameStep and
-        /// DataPath stay as set.
+        /// input and loaded resources. ResourcesRoot, FrameStep and DataPath stay as set.
         /// </summary>
         public static void Reset()
         {
@@ -50,7 +49,6 @@ namespace UnityEngine
             Input.Reset();
             Physics.Reset();
             Resources.Reset();
-            PlayerPrefs.Reset();
             QuitRequested = false;
             Application.targetFrameRate = -1;
         }

@@ -56,40 +56,53 @@ namespace UnityEngine
     /// </summary>
     internal static class Physics
     {
-        private static List<(Collider, Collider)> _touching = new List<(Collider, Collider)>();
+        private static HashSet<(Collider, Collider)> _touching = new HashSet<(Collider, Collider)>();
 
         internal static void Step()
         {
             var colliders = new List<Collider>();
             foreach (GameObject go in Engine.Objects)
             {
-                if (go.activeInHierarchy)
+                foreach (Component c in go.Components)
                 {
-                    colliders.AddRange(go.GetComponents<Collider>());
+                    if (c is Collider col && col.enabled && go.activeInHierarchy)
+                    {
+                        colliders.Add(col);
+                    }
                 }
             }
-            colliders.RemoveAll(c => !c.enabled);
-            var bounds = colliders.ConvertAll(c => c.bounds);
+            var min = new Vector3[colliders.Count];
+            var max = new Vector3[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                Bounds b = colliders[i].bounds;
+                min[i] = b.min;
+                max[i] = b.max;
+            }
 
-            var touching = new List<(Collider, Collider)>();
+            var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i];
                     Collider b = colliders[j];
-                    if (a.Owner != b.Owner && (a.isTrigger || b.isTrigger) && bounds[i].Intersects(bounds[j]))
+                    if ((a.isTrigger || b.isTrigger) && !ReferenceEquals(a.Owner, b.Owner)
+                        && min[i].x <= max[j].x && max[i].x >= min[j].x
+                        && min[i].y <= max[j].y && max[i].y >= min[j].y
+                        && min[i].z <= max[j].z && max[i].z >= min[j].z)
                     {
                         touching.Add((a, b));
                     }
                 }
             }
 
-            List<(Collider, Collider)> before = _touching;
+            HashSet<(Collider, Collider)> before = _touching;
             _touching = touching;
+            var live = new HashSet<Collider>(colliders);
             foreach ((Collider a, Collider b) in before)
             {
-                if (!touching.Contains((a, b)) && colliders.Contains(a) && colliders.Contains(b))
+                if (!touching.Contains((a, b)) && live.Contains(a) && live.Contains(b))
                 {
                     Notify(a, b, "OnTriggerExit");
                 }
