@@ -23,7 +23,9 @@ public static class Scenes
             Host.Spawn(Sky);
             Host.Spawn("PlayerLoader: PlayerLoader");
             Host.Spawn("GuiSet: GuiSet");
-            Host.Spawn("MenuContext: MenuContext StartScreen=menu\n  Music: AudioSource");
+            // In arcade mode the menu's screens come from their own folder first (the arcade map).
+            Host.Spawn("MenuContext: MenuContext StartScreen=menu" + (DataLoader.IsArcade ? " PrefabFolder=screens/arcade" : "")
+                + "\n  Music: AudioSource");
         });
         Host.RegisterScene("runner", () => BuildGame(null));
         Host.RegisterScene("arcade", () => BuildGame("$levels/arcade"));

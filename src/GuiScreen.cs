@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A screen made by ScreenManager, or a node: a direct child object of a screen, shown and hidden
-/// by it (a node may itself be a GuiScreen with nodes of its own). Each Button below whose nearest
+/// A screen made by ScreenManager, or a node: a direct child of a screen that is a screen or a plain
+/// container, shown and hidden by it (a node may itself be a GuiScreen with nodes of its own). Each Button below whose nearest
 /// GuiScreen is this one is wired, at the first show, to OnBtnClick with the button's object name
 /// and its ClickAction; the bar of a TopPlacer (on its own object below the screen) wires its
 /// buttons itself, so they are left out.
@@ -79,6 +80,7 @@ public class GuiScreen : ExtMonoBeh
         if (!_started)
         {
             _started = true;
+            _ = Nodes;
             foreach (var button in GetComponentsInChildren<Button>(true))
                 if (Owner(button.transform) == this)
                     button.onClick.AddListener(() => OnBtnClick(button.name, button.GetComponent<ClickAction>()));
@@ -201,12 +203,27 @@ public class GuiScreen : ExtMonoBeh
             SwitchScreen(action.Action);
     }
 
-    private IEnumerable<GameObject> Nodes
+    private List<GameObject> _nodes;
+
+    /// <summary>
+    /// The direct children that are screens or plain containers, taken once, before OnStart can add
+    /// components to them.
+    /// </summary>
+    private List<GameObject> Nodes
     {
         get
         {
-            for (var i = 0; i < transform.childCount; i++)
-                yield return transform.GetChild(i).gameObject;
+            if (_nodes == null)
+            {
+                _nodes = new List<GameObject>();
+                foreach (Transform child in transform)
+                {
+                    if (child.GetComponent<GuiScreen>() != null
+                        || child.GetComponentsInChildren<Component>(true).Count(c => c.transform == child) == 1)
+                        _nodes.Add(child.gameObject);
+                }
+            }
+            return _nodes;
         }
     }
 
