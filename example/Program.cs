@@ -89,6 +89,10 @@ public static class Game
             case "touch":
                 return After(Host.Touch(w[1], w[2], w.Length > 3 ? float.Parse(w[3], CultureInfo.InvariantCulture) : 0,
                     w.Length > 4 ? float.Parse(w[4], CultureInfo.InvariantCulture) : 0), "no object " + w[1]);
+            case "mouse":
+                Host.SetMouse(new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture),
+                    float.Parse(w[2], CultureInfo.InvariantCulture), 0), w[3] == "down");
+                return After(true, "");
             case "pause":
                 Host.Pause(w[1] == "true");
                 return After(true, "");

@@ -26,6 +26,7 @@ internal static class DataStorage
         _saver = new Saver(false);
         _saver.AddWanter(Player);
         _saver.AddWanter(Options);
+        new TutorManager();
 
         _saver.Load();
         Player.UpdateTasks();

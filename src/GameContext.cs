@@ -150,6 +150,7 @@ internal class GameContext : ScreenManager
     {
         Time.timeScale = TimeScale;
         float delta = Time.deltaTime;
+        TutorManager.Instance.DoUpdate();
 
         if (CurScreen != null && CurScreen.name == "game" && CurScreen.Visible)
         {

@@ -137,6 +137,12 @@ public class GameWnd : GuiScreen
             _joyArcade.gameObject.SetActive(axes == Joystick.AxisOption.Both);
         }
 
+        if (!TutorManager.Instance.IsTutorComplete(Tutor.Attack))
+        {
+            TutorManager.Instance.Load("Attack");
+            return;
+        }
+
         ShowStart();
         if (!DataStorage.Player.OffAdv)
         {

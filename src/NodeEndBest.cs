@@ -32,6 +32,7 @@ class NodeEndBest : GuiScreen
         if (btn == "btn_hide_best")
         {
             // Hands over to the sibling "node_result" on the parent.
+            Visible = false;
             Parent.ShowNode("node_result");
         }
         else

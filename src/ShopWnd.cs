@@ -79,10 +79,12 @@ internal class ShopWnd : GuiScreen
                 return;
             }
             DataStorage.Player.BuyBug(param.id);
+            Saver.DoSave();
             ShowParams();
         }else
         if (btn == "btn_take") {
             DataStorage.Player.Flyer = _curFlyer;
+            Saver.DoSave();
             Manager.MoveScreenBack();
         }else
         {
