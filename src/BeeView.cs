@@ -288,7 +288,7 @@ class BeeView : ExtMonoBeh
 					}
 					GameContext.Controller.Bonuses.RemoveBonus(BonusType.Helmet);					
 					// An equipped helmet is shown again after the bonus helmet is used up.
-					if(GameData.Use(Equip.Helmet))
+					if(GameData.Equiped(Equip.Helmet))
 						SetHelmetVisible(true);
 					_whop.enabled = true;
 					TimersManager.Add(new TweenSequence()
