@@ -137,6 +137,9 @@ public static class Game
         var button = t.GetComponent<Button>();
         if (button != null)
             info.Append(button.interactable ? " [button]" : " [button off]");
+        var slider = t.GetComponent<Slider>();
+        if (slider != null)
+            info.Append(" value=").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
         var toggle = t.GetComponent<Toggle>();
         if (toggle != null)
             info.Append(toggle.isOn ? " [on]" : " [off]");
