@@ -57,11 +57,6 @@ namespace UnityEngine
             get { return Parent == null ? this : Parent.root; }
         }
 
-        public int childCount
-        {
-            get { return Children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return Children[index];

@@ -3,27 +3,6 @@ using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine
-{
-    /// <summary>
-    /// Holds the alpha a Graphic's CrossFadeAlpha sets.
-    /// </summary>
-    public sealed class CanvasRenderer : Component
-    {
-        private float _alpha = 1f;
-
-        public float GetAlpha()
-        {
-            return _alpha;
-        }
-
-        public void SetAlpha(float alpha)
-        {
-            _alpha = alpha;
-        }
-    }
-}
-
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
@@ -69,22 +48,15 @@ namespace UnityEngine.UI
             set { m_Material = value; }
         }
 
-        public CanvasRenderer canvasRenderer
-        {
-            get
-            {
-                CanvasRenderer renderer = GetComponent<CanvasRenderer>();
-                return renderer != null ? renderer : gameObject.AddComponent<CanvasRenderer>();
-            }
-        }
+        private float _alpha = 1f;
 
         /// <summary>
-        /// Nothing is drawn, so the fade ends at once: the canvas renderer takes the target alpha.
+        /// Nothing is drawn, so the fade ends at once at the target alpha.
         /// The graphic's color is not changed (as in Unity).
         /// </summary>
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
-            canvasRenderer.SetAlpha(alpha);
+            _alpha = alpha;
         }
     }
 

@@ -210,12 +210,5 @@ namespace UnityEngine
         public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-
-        public bool Intersects(Bounds b)
-        {
-            return min.x <= b.max.x && max.x >= b.min.x
-                && min.y <= b.max.y && max.y >= b.min.y
-                && min.z <= b.max.z && max.z >= b.min.z;
-        }
     }
 }
