@@ -251,4 +251,16 @@ public class MenuJobsTests
         Assert.Contains("txt_desc \"The dragonfly is in the shop.\"", news);
         Assert.Contains("OpenURL: https://games.example/shop", Printed(g, "click btn_play"));
     }
+
+    [Fact]
+    public void WithoutTheServerTheGameStillLoadsAndKeepsItsDefaults()
+    {
+        using var g = new GameRun();
+        g.Call("Game", "Stop");
+        Assert.StartsWith("screen: menu", g.Run("wait 3", "screen"));
+        var about = Printed(g, "click btn_about", "wait 1", "click ico_game");
+        Assert.Contains("OpenURL: ", about);
+        Assert.DoesNotContain("games.example", about);
+        Assert.Empty((IList)g.Get("FacebookData", "Users"));
+    }
 }
