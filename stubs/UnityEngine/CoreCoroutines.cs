@@ -36,7 +36,8 @@ namespace UnityEngine
 
     /// <summary>
     /// A real HTTP GET, made at once when constructed, so the result is there (and the
-    /// coroutine that yields it goes on) by the next frame.
+    /// coroutine that yields it goes on) by the next frame. Only this machine is reached (the
+    /// game's server stand-in); any other host fails as unreachable.
     /// </summary>
     public class WWW : AsyncOperation
     {
@@ -46,6 +47,10 @@ namespace UnityEngine
         {
             try
             {
+                if (!new Uri(url).IsLoopback)
+                {
+                    throw new HttpRequestException("no network beyond this machine");
+                }
                 using (HttpResponseMessage response = _http.GetAsync(url).GetAwaiter().GetResult())
                 {
                     bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
