@@ -55,8 +55,6 @@ public static class Game
         Scenes.Register();
         // Opening a game scene first passes through loading, which comes back to it.
         LoadingContext.LoadScene = scene;
-        // The race scene opened by itself is a survival race: no level was chosen.
-        GameData.IsSurvive = scene == "runner";
         UnityEngine.SceneManagement.SceneManager.LoadScene("loading");
         Host.Frames(2);
     }
@@ -82,7 +80,7 @@ public static class Game
                 Host.Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 return "";
             case "click":
-                return After(Host.Click(w[1]), "no button " + w[1]);
+                return After(Host.Click(w[1], w.Length > 2 ? int.Parse(w[2]) : 0), "no button " + w[1]);
             case "key":
                 Host.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]), w[2] == "down");
                 return After(true, "");

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: assets (Sprite, Texture, Texture2D, AudioClip, AnimationClip, Material, TextAsset).
-using System.Text;
-
 namespace UnityEngine
 {
     public class Texture : Object
@@ -57,6 +55,5 @@ namespace UnityEngine
         }
 
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
 }

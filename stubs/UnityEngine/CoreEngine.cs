@@ -417,24 +417,5 @@ namespace UnityEngine
                 AddTree(child.gameObject);
             }
         }
-
-        internal static void Reset()
-        {
-            foreach (GameObject go in Objects.ToArray())
-            {
-                if (go.transform.Parent == null)
-                {
-                    DestroyNow(go);
-                }
-            }
-            Objects.Clear();
-            Coroutines.Clear();
-            Scenes.Clear();
-            ToDestroy.Clear();
-            ActiveScene = string.Empty;
-            PendingScene = null;
-            PendingLoad = null;
-            Loading = false;
-        }
     }
 }

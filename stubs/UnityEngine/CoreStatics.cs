@@ -25,14 +25,6 @@ namespace UnityEngine
             Now += deltaTime;
             Unscaled += step;
         }
-
-        internal static void Reset()
-        {
-            Now = Unscaled = 0;
-            timeScale = 1f;
-            deltaTime = 0f;
-            frameCount = 0;
-        }
     }
 
     public enum KeyCode
@@ -90,15 +82,6 @@ namespace UnityEngine
             _lastMouse = _mouse;
             _mouse = HostMouse;
             mousePosition = HostMousePosition;
-        }
-
-        internal static void Reset()
-        {
-            HostKeys.Clear();
-            _keys.Clear();
-            _lastKeys.Clear();
-            HostMouse = _mouse = _lastMouse = false;
-            HostMousePosition = mousePosition = Vector3.zero;
         }
     }
 

@@ -39,21 +39,6 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys every object (OnDisable / OnDestroy), forgets the scenes, and resets time,
-        /// input and loaded resources. ResourcesRoot, FrameStep and DataPath stay as set.
-        /// </summary>
-        public static void Reset()
-        {
-            Engine.Reset();
-            Time.Reset();
-            Input.Reset();
-            Physics.Reset();
-            Resources.Reset();
-            QuitRequested = false;
-            Application.targetFrameRate = -1;
-        }
-
-        /// <summary>
         /// One frame: a pending scene load, time, Start, Update, coroutines, LateUpdate, trigger
         /// physics, end-of-frame destroys.
         /// </summary>
@@ -115,16 +100,28 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Clicks the active, enabled, interactable Button on an object of that name (the topmost,
-        /// i.e. last drawn, if there are several). False if there is none.
+        /// Clicks the active, enabled, interactable Button on an object of that name: the nth of
+        /// the active buttons of that name in draw order (from 1), or without nth the topmost, i.e.
+        /// last drawn. False if there is none.
         /// </summary>
-        public static bool Click(string name)
+        public static bool Click(string name, int nth = 0)
         {
             Button button = null;
+            int seen = 0;
             foreach (GameObject go in DrawOrder())
             {
                 Button b = go.GetComponent<Button>();
-                if (go.name == name && go.activeInHierarchy && b != null && b.enabled && b.interactable)
+                if (go.name != name || !go.activeInHierarchy || b == null)
+                {
+                    continue;
+                }
+                bool clickable = b.enabled && b.interactable;
+                if (nth > 0 && ++seen == nth)
+                {
+                    button = clickable ? b : null;
+                    break;
+                }
+                if (nth == 0 && clickable)
                 {
                     button = b;
                 }

@@ -132,10 +132,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static void Reset()
-        {
-            _touching.Clear();
-        }
     }
 }

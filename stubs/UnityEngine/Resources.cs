@@ -59,10 +59,5 @@ namespace UnityEngine
         {
             return new AsyncOperation { isDone = true };
         }
-
-        internal static void Reset()
-        {
-            _cache.Clear();
-        }
     }
 }

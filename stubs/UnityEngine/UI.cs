@@ -48,15 +48,11 @@ namespace UnityEngine.UI
             set { m_Material = value; }
         }
 
-        private float _alpha = 1f;
-
         /// <summary>
-        /// Nothing is drawn, so the fade ends at once at the target alpha.
-        /// The graphic's color is not changed (as in Unity).
+        /// Nothing is drawn, so there is nothing to fade. The graphic's color is not changed (as in Unity).
         /// </summary>
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
-            _alpha = alpha;
         }
     }
 
@@ -131,31 +127,13 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         [SerializeField]
         private bool m_IsOn;
 
-        [NonSerialized]
-        public ToggleEvent onValueChanged = new ToggleEvent();
-
-        /// <summary>
-        /// Setting a new value fires onValueChanged.
-        /// </summary>
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value)
-                {
-                    return;
-                }
-                m_IsOn = value;
-                onValueChanged.Invoke(value);
-            }
+            set { m_IsOn = value; }
         }
     }
 
@@ -170,20 +148,8 @@ namespace UnityEngine.UI
         [SerializeField]
         private float m_Value;
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; }
-        }
-
         /// <summary>
-        /// Clamped to minValue..maxValue.
+        /// Clamped to the slider's min..max.
         /// </summary>
         public float value
         {

@@ -9,10 +9,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
-
     public class UnityEvent
     {
         private readonly List<UnityAction> _calls = new List<UnityAction>();
@@ -22,49 +18,11 @@ namespace UnityEngine.Events
             _calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            _calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _calls.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in _calls.ToArray())
             {
                 call();
-            }
-        }
-    }
-
-    public class UnityEvent<T0>
-    {
-        private readonly List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call)
-        {
-            _calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _calls.Clear();
-        }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> call in _calls.ToArray())
-            {
-                call(arg0);
             }
         }
     }
