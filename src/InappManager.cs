@@ -3,12 +3,14 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// Buys store SKUs; OnPurchase is raised for each purchase the store completes. Created on first read
-/// of Instance.
+/// The store listener: buys store SKUs; OnPurchase is raised for each purchase the store completes.
+/// Created on first read of Instance, which initialises the store once.
 /// </summary>
-internal class InappManager
+internal class InappManager : IStoreListener
 {
     private static InappManager _instance;
+
+    private IStoreController _controller;
 
     public static InappManager Instance
     {
@@ -17,6 +19,13 @@ internal class InappManager
             if (_instance == null)
             {
                 _instance = new InappManager();
+                var builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+                foreach (var inapp in DataStorage.Inapps)
+                {
+                    builder.AddProduct(inapp.Sku, ProductType.Consumable);
+                }
+                builder.AddProduct("remove_ads", ProductType.NonConsumable);
+                UnityPurchasing.Initialize(_instance, builder);
             }
             return _instance;
         }
@@ -26,18 +35,32 @@ internal class InappManager
 
     public void Buy(string sku)
     {
-        StandinStore.Purchase(sku, OnPurchaseComplete, OnPurchaseFailed);
-    }
-
-    private void OnPurchaseComplete(Product p)
-    {
-        if (OnPurchase != null)
+        if (_controller != null)
         {
-            OnPurchase(p);
+            _controller.InitiatePurchase(sku);
         }
     }
 
-    private void OnPurchaseFailed(Product p, PurchaseFailureReason reason)
+    public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+    {
+        _controller = controller;
+    }
+
+    public void OnInitializeFailed(InitializationFailureReason error)
+    {
+        Debug.Log("Store initialisation failed: " + error);
+    }
+
+    public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
+    {
+        if (OnPurchase != null)
+        {
+            OnPurchase(e.purchasedProduct);
+        }
+        return PurchaseProcessingResult.Complete;
+    }
+
+    public void OnPurchaseFailed(Product p, PurchaseFailureReason reason)
     {
         Debug.Log("Purchase of " + p.definition.id + " failed: " + reason);
     }

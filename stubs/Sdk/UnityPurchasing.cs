@@ -1,5 +1,4 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store answers unpaid; only a test's own call lets the next purchase through.
-using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
@@ -7,7 +6,24 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason
     {
-        PaymentDeclined
+        PaymentDeclined,
+        ProductUnavailable
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable
+    }
+
+    public enum ProductType
+    {
+        Consumable,
+        NonConsumable
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete
     }
 
     public class ProductDefinition
@@ -29,14 +45,80 @@ namespace UnityEngine.Purchasing
         public string transactionID;
     }
 
+    public class PurchaseEventArgs
+    {
+        public Product purchasedProduct;
+    }
+
+    public interface IExtensionProvider
+    {
+    }
+
+    public interface IStoreController
+    {
+        void InitiatePurchase(string productId);
+    }
+
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product p, PurchaseFailureReason reason);
+    }
+
+    public interface IPurchasingModule
+    {
+    }
+
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        public static StandardPurchasingModule Instance()
+        {
+            return new StandardPurchasingModule();
+        }
+    }
+
+    public class ConfigurationBuilder
+    {
+        internal readonly List<string> Products = new List<string>();
+
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            Products.Add(id);
+            return this;
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            listener.OnInitialized(new StandinStore(listener, builder.Products), null);
+        }
+    }
+
     /// <summary>
     /// The store the game buys through. Every purchase is declined unless a test has called
     /// AllowNextPurchase, which lets exactly one through with a fresh transaction id and receipt.
     /// </summary>
-    public static class StandinStore
+    public class StandinStore : IStoreController
     {
         private static bool _allowNext;
         private static readonly HashSet<string> _completed = new HashSet<string>();
+        private readonly IStoreListener _listener;
+        private readonly List<string> _products;
+
+        internal StandinStore(IStoreListener listener, List<string> products)
+        {
+            _listener = listener;
+            _products = products;
+        }
 
         public static void AllowNextPurchase()
         {
@@ -49,24 +131,24 @@ namespace UnityEngine.Purchasing
             return _completed.Contains(transactionId);
         }
 
-        public static void Purchase(string sku, Action<Product> onComplete, Action<Product, PurchaseFailureReason> onFailed)
+        public void InitiatePurchase(string productId)
         {
             var product = new Product
             {
-                definition = new ProductDefinition { id = sku },
+                definition = new ProductDefinition { id = productId },
                 metadata = new ProductMetadata { localizedPrice = 0.99m, isoCurrencyCode = "USD" }
             };
-            if (!_allowNext)
+            if (!_products.Contains(productId) || !_allowNext)
             {
-                onFailed(product, PurchaseFailureReason.PaymentDeclined);
+                _listener.OnPurchaseFailed(product, _products.Contains(productId) ? PurchaseFailureReason.PaymentDeclined : PurchaseFailureReason.ProductUnavailable);
                 return;
             }
             _allowNext = false;
             product.transactionID = "local." + (_completed.Count + 1);
             _completed.Add(product.transactionID);
-            var payload = JsonConvert.SerializeObject(new { json = JsonConvert.SerializeObject(new { orderId = product.transactionID, productId = sku }), signature = "local" });
+            var payload = JsonConvert.SerializeObject(new { json = JsonConvert.SerializeObject(new { orderId = product.transactionID, productId }), signature = "local" });
             product.receipt = JsonConvert.SerializeObject(new { Store = "GooglePlay", TransactionID = product.transactionID, Payload = payload });
-            onComplete(product);
+            _listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
         }
     }
 }
