@@ -60,9 +60,8 @@ public class EndWinWnd : GuiScreen {
         else if (btn == "btn_next")
         {
             InterimContext.LoadScene("menu");
-            // The level advances only while it is below the set's level count. Otherwise only the
-            // menu is loaded.
-            if (GameData.Level < LevelStorage.Sets[GameData.Set].Levels.Count)
+            // The level advances while a next level is in the set. Otherwise only the menu is loaded.
+            if (GameData.Level + 1 < LevelStorage.Sets[GameData.Set].Levels.Count)
             {
                 GameData.Level++;
                 InterimContext.LoadScene("runner");
@@ -183,7 +182,7 @@ public class EndWinWnd : GuiScreen {
             _topStars[1].fillAmount = levelScores.Rewarded[1] ? 1 : (float)(scores - data.Star1) / (data.Star2 - data.Star1);
             _topStars[2].enabled = levelScores.Rewarded[2] || scores > 0 && scores >= data.Star2;
             _topStars[2].fillAmount = levelScores.Rewarded[2] ? 1 : (float)(scores - data.Star2) / (data.Star3 - data.Star2);
-            _btnNext.SetActive(GameData.Level < LevelStorage.Sets[GameData.Set].Levels.Count);
+            _btnNext.SetActive(GameData.Level + 1 < LevelStorage.Sets[GameData.Set].Levels.Count);
         }
         else
         {

@@ -60,8 +60,8 @@ class NodeEndResult : GuiScreen
         else if (btn == "btn_next")
         {
             InterimContext.LoadScene("menu");
-            // Advance only while Level is below the set's level count, so level 5 of 5 stays at 5.
-            if (GameData.Level < LevelStorage.Sets[GameData.Set].Levels.Count)
+            // Advance only while a next level is in the set, so the set's last level stays the last.
+            if (GameData.Level + 1 < LevelStorage.Sets[GameData.Set].Levels.Count)
             {
                 GameData.Level++;
                 InterimContext.LoadScene("runner");
@@ -83,7 +83,8 @@ class NodeEndResult : GuiScreen
     {
         // This uses the same 1000 cap as the preview text, so the shown total is 40 run coins +
         // 1000 = 1040.
-        var bl = Mathf.Min((GameContext.Controller as ArcadeController).Blocks, 1000);
+        var arc = GameContext.Controller as ArcadeController;
+        var bl = arc != null ? Mathf.Min(arc.Blocks, 1000) : 0;
         _coins.text = (bl + _taked).ToString();
         DataStorage.Player.GainReward(ResType.Coin, bl, ResPlace.EndAds);
         Saver.DoSave();

@@ -74,6 +74,7 @@ class ProgressTaskView : ExtMonoBeh
         lvl.Name = _arcade.Task.Level;
         GameData.ArcadeTask = lvl;
         GameData.UserArcadeTask = _arcade;
+        GameData.ArcadeMission = null;
         InterimContext.LoadScene("runner");
     }
     void OnDelete()

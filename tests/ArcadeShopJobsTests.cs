@@ -91,6 +91,10 @@ public class ArcadeShopJobsTests
         Assert.Matches("star1\\s+star2 \\(image off\\)", s);
         Assert.Contains("screen: missions", g.Run("click btn_restart", "wait 2", "screen"));
         Assert.InRange(Player(g, "Coins"), 101, 199);
+        // A task run after a mission is the task's own: its crash opens the task's lose popup.
+        g.Run("click btn_back", "wait 1", "click btn_tasks", "click btn_play", "wait 1");
+        g.Run(SteerLeft);
+        Assert.Contains("node_end_task", g.Run("wait 20", "screen"));
     }
 
     [Fact]

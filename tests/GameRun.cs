@@ -34,6 +34,19 @@ public sealed class GameRun : IDisposable
         return string.Concat(commands.Select(c => (string)Call("Game", "Run", c)));
     }
 
+    /// <summary>What the commands print, the game's console and error lines included.</summary>
+    public string Printed(params string[] commands)
+    {
+        var (output, error) = (Console.Out, Console.Error);
+        var w = new StringWriter();
+        Console.SetOut(w);
+        Console.SetError(w);
+        var printed = Run(commands) + w;
+        Console.SetOut(output);
+        Console.SetError(error);
+        return printed;
+    }
+
     public string Screen()
     {
         return Run("screen");

@@ -34,17 +34,6 @@ public class MenuJobsTests
         o.GetType().GetField(field).SetValue(o, value);
     }
 
-    /// <summary>What the commands print, the game's console lines included.</summary>
-    private static string Printed(GameRun g, params string[] commands)
-    {
-        var old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        var printed = g.Run(commands) + w;
-        Console.SetOut(old);
-        return printed;
-    }
-
     private static float Screen(GameRun g, string path)
     {
         return (float)Of(g.Get("ScreenManager", "CurManager.CurScreen"), path);
@@ -132,7 +121,7 @@ public class MenuJobsTests
         Assert.StartsWith("screen: menu", menu);
         Assert.Contains("txt_best_score \"Best: 700\"", menu);
         Assert.Contains("txt_task_col \"1\"", menu);
-        Assert.Contains("OpenURL: http://studio.example", Printed(g, "click btn_solmerex"));
+        Assert.Contains("OpenURL: http://studio.example", g.Printed("click btn_solmerex"));
         g.Run("key Escape down");
         Assert.True((bool)g.Get("UnityEngine.Host", "QuitRequested"));
     }
@@ -236,7 +225,7 @@ public class MenuJobsTests
     {
         using var g = new GameRun();
         Assert.Equal(3, Regex.Matches(g.Run("wait 3", "click btn_about", "wait 1", "screen"), "ico_game").Count);
-        var urls = Printed(g, "click ico_game", "click btn_mail", "click btn_www");
+        var urls = g.Printed("click ico_game", "click btn_mail", "click btn_www");
         Assert.Contains("OpenURL: https://games.example/pond", urls);
         Assert.Contains("OpenURL: mailto:contact@solmerex.example", urls);
         Assert.Contains("OpenURL: http://solmerex.example", urls);
@@ -249,7 +238,7 @@ public class MenuJobsTests
         var news = g.Run("wait 3", "click btn_news", "wait 1", "screen");
         Assert.Contains("txt_caption \"Spring Cup\"", news);
         Assert.Contains("txt_desc \"The dragonfly is in the shop.\"", news);
-        Assert.Contains("OpenURL: https://games.example/shop", Printed(g, "click btn_play"));
+        Assert.Contains("OpenURL: https://games.example/shop", g.Printed("click btn_play"));
     }
 
     [Fact]
@@ -258,7 +247,7 @@ public class MenuJobsTests
         using var g = new GameRun();
         g.Call("Game", "Stop");
         Assert.StartsWith("screen: menu", g.Run("wait 3", "screen"));
-        var about = Printed(g, "click btn_about", "wait 1", "click ico_game");
+        var about = g.Printed("click btn_about", "wait 1", "click ico_game");
         Assert.Contains("OpenURL: ", about);
         Assert.DoesNotContain("games.example", about);
         Assert.Empty((IList)g.Get("FacebookData", "Users"));

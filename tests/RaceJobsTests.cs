@@ -52,6 +52,24 @@ public class RaceJobsTests
     }
 
     [Fact]
+    public void Job06_TheSetsLastLevelOffersNoNextLevel()
+    {
+        using var g = new GameRun();
+        g.Run("wait 2");
+        var player = g.Get("DataStorage", "Player");
+        foreach (var level in new[] { "level_1", "level_2", "level_3" })
+            player.GetType().GetMethod("SaveScores").Invoke(player, new object[] { level, 10, 0f, false, 0, 0, 0 });
+        g.Run("click btn_play", "wait 1", "click btn_play0", "wait 1", "click btn_play", "wait 2"); // the last play is level 4's
+        g.Run(Prompts);
+        // Above the cars the flyer reaches the level's distance.
+        var end = g.Run("wait 3", "touch btn down 0 100", "wait 0.5", "touch btn up 0 100", "wait 60", "screen");
+        Assert.Contains("txt_ribbon \"Meadow: level 4 complete!\"", end);
+        Assert.DoesNotContain("btn_next", end);
+        Assert.StartsWith("screen: checkpoints", g.Run("click btn_close", "wait 3", "screen"));
+        Assert.Equal("menu", g.Get("ScreenManager", "CurManager.gameObject.scene.name"));
+    }
+
+    [Fact]
     public void Job07_CrashOffersContinuesForGrowingPriceOrVideo()
     {
         using var g = FirstRace();
@@ -63,6 +81,9 @@ public class RaceJobsTests
         Assert.Contains("txt_price \"120\"", lose);
         Assert.DoesNotContain("btn_continue_ad", lose);
         Assert.Contains("node_result", g.Run("click btn_retry", "screen"));
+        var coins = (int)g.Get("DataStorage", "Player.Coins");
+        Assert.DoesNotContain("Exception", g.Printed("click btn_reward", "wait 1")); // no block reward outside arcade
+        Assert.Equal(coins, g.Get("DataStorage", "Player.Coins"));
         Assert.Contains("txt_timer \"1\"", g.Run("click btn_restart", "wait 1", "screen"));
         Assert.Contains("txt_price \"60\"", g.Run("wait 12", "screen"));
         SetCoins(g, 130);
