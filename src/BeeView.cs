@@ -287,9 +287,8 @@ class BeeView : ExtMonoBeh
 						GameContext.Controller.Achiev.UseHelmet(GetCar(col).CarType);
 					}
 					GameContext.Controller.Bonuses.RemoveBonus(BonusType.Helmet);					
-					// An equipped helmet is shown again after the bonus helmet is used up.
-					if(GameData.Equiped(Equip.Helmet))
-						SetHelmetVisible(true);
+					// The hit uses up an equipped helmet, which goes on; with none left the helmet comes off.
+					SetHelmetVisible(GameData.Use(Equip.Helmet));
 					_whop.enabled = true;
 					TimersManager.Add(new TweenSequence()
 		    			.Add(new TweenFade(0.1f, _whop, 1f))

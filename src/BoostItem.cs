@@ -14,11 +14,6 @@ internal class BoostItem : ExtMonoBeh
 
     private UnityEngine.UI.Button _use;
 
-    /// <summary>
-    /// Bought and not yet put into a slot.
-    /// </summary>
-    private int _bought;
-
     private void Awake()
     {
         this._count = this.GetChild<UnityEngine.UI.Text>("txt_val");
@@ -43,7 +38,7 @@ internal class BoostItem : ExtMonoBeh
     /// </summary>
     private void OnUseClick()
     {
-        this._bought--;
+        GameData.Bought[(int)this._type]--;
         var index = -1;
         for (var i = 0; i < GameData.Equips.Length; i++)
         {
@@ -107,7 +102,7 @@ internal class BoostItem : ExtMonoBeh
             return;
         }
         DataStorage.Player.Pay(ResType.Coin, price, ResPlace.Equip, this._type.ToString());
-        this._bought++;
+        GameData.Bought[(int)this._type]++;
         return;
     }
 
@@ -136,7 +131,7 @@ internal class BoostItem : ExtMonoBeh
         }
         // Slots that hold none of the three gear types count as free.
         var free = GameData.Equips.Length - helmets - umbrellas - overalls;
-        var count = this._bought;
+        var count = GameData.Bought[(int)this._type];
         var price = this._type == Equip.Helmet ? DataStorage.Params.HelmetPrice[0] :
             this._type == Equip.Umbrella ? DataStorage.Params.UmbrellaPrice[0] : DataStorage.Params.SuitPrice[0];
         if (this._count != null)

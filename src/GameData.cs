@@ -21,6 +21,11 @@ internal static class GameData
 
 	public static Equip[] Equips = new Equip[5];
 
+	/// <summary>
+	/// Gear bought and not yet put into a slot, a count for each Equip.
+	/// </summary>
+	public static int[] Bought = new int[4];
+
 	public static LevelModel ArcadeTask;
 
 	public static ALevelModel ArcadeMission;

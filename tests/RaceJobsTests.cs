@@ -105,19 +105,31 @@ public class RaceJobsTests
     }
 
     [Fact]
-    public void Job09_GearIsBoughtForCoinsPutIntoASlotAndShown()
+    public void Job09_GearIsBoughtPutIntoASlotAndUsedUpByHits()
     {
-        using var g = new GameRun();
+        // Seed 13 puts the bonus helmet in the left lane of the first block, between two cars.
+        using var g = new GameRun(seed: 13);
         g.Run(ToLevel);
         g.Run(Prompts);
         Assert.Contains("txt_support_coin \"20\"", g.Run("frames 5", "click btn_equip", "screen"));
-        Assert.StartsWith("screen: not_enough", g.Run("click btn_buy", "screen"));
+        Assert.StartsWith("screen: not_enough", g.Run("click btn_buy 1", "screen"));
         g.Run("click btn_ok", "click btn_buy0", "wait 1", "click btn_back", "click btn_equip"); // a video pays 50 coins
-        var bought = g.Run("click btn_buy", "screen");
-        Assert.Equal(30, g.Get("DataStorage", "Player.Coins"));
-        Assert.Contains("txt_val \"1\"\n        btn_use [button]", bought);
-        Assert.Contains("txt_val \"0\"", g.Run("click btn_use", "screen"));
-        Assert.Contains("boost0\n        boost1 (image off)", g.Run("click btn_close", "wait 4", "screen"));
+        Assert.Contains("helmet\n        txt_val \"1\"\n        btn_use [button]", g.Run("click btn_buy 1", "screen"));
+        g.Run("click btn_use", "click btn_buy 1"); // one helmet into a slot, one kept for later
+        Assert.Equal(10, g.Get("DataStorage", "Player.Coins"));
+        Assert.Contains("boost0\n        boost1 (image off)", g.Run("click btn_close", "frames 200", "screen"));
+        // Into the left lane: the bonus helmet absorbs the car after it, and the equipped one goes on.
+        g.Run("key LeftArrow down", "frames 18", "key LeftArrow up");
+        Assert.Contains("boost0 (image off)", g.Run("frames 50", "screen"));
+        Assert.Equal(true, g.Get("PlayerLoader", "Loader.View.Helmet.activeSelf"));
+        // The next car uses it up; the one after ends the race.
+        Assert.DoesNotContain("node_end", g.Run("frames 90", "screen"));
+        Assert.Equal(false, g.Get("PlayerLoader", "Loader.View.Helmet.activeSelf"));
+        Assert.Contains("node_end", g.Run("frames 60", "screen"));
+        // The helmet bought and not used waits in the next race.
+        g.Run("click btn_menu", "wait 2", "click btn_play", "wait 1", "click btn_play0", "wait 1", "click btn_play", "wait 2");
+        Assert.Contains("helmet\n        txt_val \"1\"", g.Run("click btn_pause", "click btn_equip", "screen"));
+        Assert.Contains("boost0\n        boost1 (image off)", g.Run("click btn_use", "click btn_close", "wait 4", "screen"));
     }
 
     [Fact]
