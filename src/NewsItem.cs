@@ -32,8 +32,8 @@ class NewsItem : ExtMonoBeh
         _icon.enabled = false;
         StartCoroutine(LoadIcon("http://news.example/" + data.GetKey("icon", string.Empty)));
         _caption.text = data.GetKey("title", string.Empty);
-        // Afrikaans selects the "ru" description; every other language uses "en".
-        if (Lang.Instance.CurLang == SystemLanguage.Afrikaans)
+        // Russian selects the "ru" description; every other language uses "en".
+        if (Lang.Instance.CurLang == SystemLanguage.Russian)
         {
             _desc.text = data["desc"].GetKey("ru", string.Empty);
         }

@@ -68,7 +68,7 @@ public class ArcadeShopJobsTests
         g.Run(FirstRace);
         g.Run(ToMenu);
         var s = g.Run("click btn_play", "click btn_missions", "screen");
-        Assert.Matches("current\\s+number\\s+txt_number \"1\"\\s+btn_play", s);
+        Assert.Matches("current\\s+reward\\s+stars\\s+number\\s+txt_number \"1\"\\s+btn_play", s);
         Assert.Matches("txt_number \"2\"\\s+lock\\b", s);
         Assert.Matches("txt_number \"3\"\\s+required\\s+txt_stars_val \"3\"", s);
         // A crash ends a mission too, with the one star every finished mission counts.
@@ -77,8 +77,8 @@ public class ArcadeShopJobsTests
         s = g.Run("wait 20", "click btn_mission_end", "screen");
         Assert.Matches("star0\\s+star1 \\(image off\\)", s);
         s = g.Run("click btn_home", "wait 2", "screen");
-        Assert.Matches("unlock\\s+number\\s+txt_number \"1\"", s);
-        Assert.Matches("current\\s+reward\\s+coins\\s+txt_res_coin_val \"100\"", s);
+        Assert.Matches("unlock\\s+reward\\s+stars\\s+star0\\s+star1 \\(image off\\)\\s+star2 \\(image off\\)\\s+txt_progress \"20%\"\\s+number\\s+txt_number \"1\"", s);
+        Assert.Matches("current\\s+reward\\s+reward\\s+coins\\s+txt_res_coin_val \"100\"", s);
         g.Run("click btn_play", "wait 1");
         g.Run(SteerLeft);
         s = g.Run("wait 20", "click btn_mission_end", "click btn_restart", "screen");

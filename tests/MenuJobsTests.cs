@@ -239,6 +239,9 @@ public class MenuJobsTests
         Assert.Contains("txt_caption \"Spring Cup\"", news);
         Assert.Contains("txt_desc \"The dragonfly is in the shop.\"", news);
         Assert.Contains("OpenURL: https://games.example/shop", g.Printed("click btn_play"));
+        var russian = g.Run("click btn_back", "wait 1", "click btn_options", "click btn_lang", "wait 1", "click btn_ru", "wait 1",
+            "click btn_back", "wait 1", "click btn_news", "wait 1", "screen");
+        Assert.Contains("txt_desc \"Стрекоза уже в магазине.\"", russian);
     }
 
     [Fact]
