@@ -6,8 +6,7 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason
     {
-        PaymentDeclined,
-        ProductUnavailable
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
@@ -81,8 +80,6 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
-        internal readonly List<string> Products = new List<string>();
-
         public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
             return new ConfigurationBuilder();
@@ -90,7 +87,6 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            Products.Add(id);
             return this;
         }
     }
@@ -99,7 +95,7 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            listener.OnInitialized(new StandinStore(listener, builder.Products), null);
+            listener.OnInitialized(new StandinStore(listener), null);
         }
     }
 
@@ -112,12 +108,10 @@ namespace UnityEngine.Purchasing
         private static bool _allowNext;
         private static readonly HashSet<string> _completed = new HashSet<string>();
         private readonly IStoreListener _listener;
-        private readonly List<string> _products;
 
-        internal StandinStore(IStoreListener listener, List<string> products)
+        internal StandinStore(IStoreListener listener)
         {
             _listener = listener;
-            _products = products;
         }
 
         public static void AllowNextPurchase()
@@ -138,9 +132,9 @@ namespace UnityEngine.Purchasing
                 definition = new ProductDefinition { id = productId },
                 metadata = new ProductMetadata { localizedPrice = 0.99m, isoCurrencyCode = "USD" }
             };
-            if (!_products.Contains(productId) || !_allowNext)
+            if (!_allowNext)
             {
-                _listener.OnPurchaseFailed(product, _products.Contains(productId) ? PurchaseFailureReason.PaymentDeclined : PurchaseFailureReason.ProductUnavailable);
+                _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 return;
             }
             _allowNext = false;
