@@ -162,7 +162,7 @@ internal class ArcadeController : RunnerController
 				if (flag != flag2) GameContext.Instance.CurScores += _arcades[i].Score * (Bonuses.IsActive(BonusType.X2) ? 2 : 1);
 				// Blocks behind the player are hidden and dropped below; every tenth one sends an
 				// analytics design event.
-				if (!(_arcades[i].Pos < 0f)) continue;
+				if (flag2) continue;
 				_arcades[i].Visible = false;
 				_counter++;
 				if (_counter % 10 == 0) GameAnalytics.NewDesignEvent("arcade:block" + _counter, GameData.Scores);

@@ -36,6 +36,13 @@ public class BannersWnd : GuiScreen
                 }
 
                 _items[i].Setup(news[i]);
+                _items[i].Visible = true;
+            }
+
+            // Rows left over from a longer list are hidden.
+            for (var i = news.Count; i < _items.Count; i++)
+            {
+                _items[i].Visible = false;
             }
 
             _sample.Visible = false;

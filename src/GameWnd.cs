@@ -179,7 +179,7 @@ public class GameWnd : GuiScreen
             Joystick.AxeX = 0;
         }
            
-        if(_joy.axesToUse == Joystick.AxisOption.OnlyHorizontal)
+        if(_joy.axesToUse != Joystick.AxisOption.OnlyHorizontal)
         {
             if (Input.GetKey(KeyCode.DownArrow))
             {

@@ -44,7 +44,11 @@ class LevelsWnd : GuiScreen
             }
             // Levels are numbered from 1 for display.
             _pool[i].Setup(set.Levels[i], i + 1);
+            _pool[i].Visible = true;
         }
+        // Cards left over from a longer set are hidden.
+        for (int i = set.Levels.Count; i < _pool.Count; i++)
+            _pool[i].Visible = false;
         _sample.Visible = false;
     }
 

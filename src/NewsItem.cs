@@ -50,6 +50,7 @@ class NewsItem : ExtMonoBeh
         var www = new WWW(url);
         yield return www;
         var t = www.texture;
+        www.Dispose();
         _icon.sprite = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
         _icon.enabled = true;
     }

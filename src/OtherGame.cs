@@ -29,5 +29,6 @@ class OtherGame
                 Icon = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
             }
         }
+        www.Dispose();
     }
 }

@@ -101,8 +101,8 @@ internal class RunnerController
         if (GameContext.Instance.Bend == BendDir.Random)
         {
             // Random mode alternates between the two groups: Top always goes to South, South goes
-            // to any other direction, and every other direction goes to Top or Bottom at even
-            // odds.
+            // to any other direction, Bottom goes to Top, and every other direction goes to Top or
+            // Bottom at even odds.
             if (_curBendDir == BendDir.Top)
             {
                 _toBendDir = BendDir.South;
@@ -119,7 +119,7 @@ internal class RunnerController
             }
             else
             {
-                _toBendDir = Random.Range(0, 100) < 50 ? BendDir.Top : BendDir.Bottom;
+                _toBendDir = Random.Range(0, 100) < 50 || _curBendDir == BendDir.Bottom ? BendDir.Top : BendDir.Bottom;
             }
         }
         else

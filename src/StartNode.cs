@@ -56,6 +56,7 @@ internal class StartNode : GuiScreen
         {
             _achievIcon.sprite = ResStorage.GetSprite("icons/achievs/" + lvl.Achiev);
             _achievDesc.text = string.Format(Lang.Get("achiev_" + lvl.Achiev), lvl.AchievVal);
+            _achievDesc.gameObject.SetActive(true);
             Boolean achiev = DataStorage.Player.GetScores(lvl.Name).IsComplete;
             // A null material falls back to the default, showing the icon in colour once the level
             // is complete.
@@ -81,6 +82,10 @@ internal class StartNode : GuiScreen
 
 		var wait0 = 0.4f;
 		var wait1 = 0.3f;
+
+        // The last countdown's fades are undone, so every digit shows again.
+        for (var i = 0; i < this._starts.Length; i++)
+            this._starts[i].CrossFadeAlpha(1.0f, 0.0f, false);
 
         this._starts[0].enabled = true;
         this._starts[1].enabled = false;

@@ -116,8 +116,9 @@ class ScreenManager : ExtMonoBeh
         // Read before hiding so the revealed screen knows it was under an overlay.
         bool prevScreenOver = _curScreen.IsOver;
 
-        _curScreen.OnHide();
+        // With nothing beneath, the current screen stays.
         if (_stack.Count == 0) return;
+        _curScreen.OnHide();
         _curScreen = _stack.Pop();
         // Screens above the target are hidden and dropped; an unknown name empties the stack.
         if (string.IsNullOrEmpty(toScreen) || _curScreen.name == toScreen)
@@ -151,11 +152,13 @@ class ScreenManager : ExtMonoBeh
     {
         if (!IsSoundOn()) return;
 
-        // A looping clip already held by a source is reused, restarted only when stopped.
+        // A looping clip already held by a source is reused, set to loop, restarted only when
+        // stopped.
         if (loop)
             for (int i = 0; i < _sounds.Count; i++)
                 if (_sounds[i].clip.name == clip)
                 {
+                    _sounds[i].loop = true;
                     if (!_sounds[i].isPlaying)
                         _sounds[i].PlayDelayed(delay);
                     return;

@@ -37,10 +37,12 @@ public class ArcadeShopJobsTests
     {
         using var g = new GameRun("arcade");
         g.Run(FirstRace);
-        // Above the cars the blocks pass and score; coming down, the flyer crashes into a car.
-        var s = g.Run("key UpArrow down", "wait 0.5", "key UpArrow up", "wait 10", "screen");
+        // Free play steers only sideways: in the right lane the blocks pass and score, then a car ends the run.
+        g.Run("key RightArrow down", "wait 0.5", "key RightArrow up", "key UpArrow down", "wait 0.5", "key UpArrow up");
+        Assert.Equal(0f, g.Get("PlayerLoader", "Loader.View.transform.position.y"));
+        var s = g.Run("wait 4", "screen");
         Assert.DoesNotContain("txt_score \"0\"", s);
-        s = g.Run("key DownArrow down", "wait 0.5", "key DownArrow up", "wait 10", "screen");
+        s = g.Run("wait 10", "screen");
         Assert.Contains("node_end", s);
         s = g.Run("click btn_retry", "screen");
         var best = Regex.Match(s, "txt_best_scores_val \"([1-9]\\d*)\"").Groups[1].Value;

@@ -54,15 +54,22 @@ public class RaceJobsTests
     [Fact]
     public void Job06_TheSetsLastLevelOffersNoNextLevel()
     {
-        using var g = new GameRun();
+        using var g = new GameRun(seed: 5);
         g.Run("wait 2");
         var player = g.Get("DataStorage", "Player");
         foreach (var level in new[] { "level_1", "level_2", "level_3" })
             player.GetType().GetMethod("SaveScores").Invoke(player, new object[] { level, 10, 0f, false, 0, 0, 0 });
         g.Run("click btn_play", "wait 1", "click btn_play0", "wait 1", "click btn_play", "wait 2"); // the last play is level 4's
         g.Run(Prompts);
-        // Above the cars the flyer reaches the level's distance.
-        var end = g.Run("wait 3", "touch btn down 0 100", "wait 0.5", "touch btn up 0 100", "wait 60", "screen");
+        // The up arrow lifts the flyer in a race on a level.
+        g.Run("wait 3", "key UpArrow down", "frames 5", "key UpArrow up");
+        Assert.True((float)g.Get("PlayerLoader", "Loader.View.transform.position.y") > 0);
+        // Above the cars the flyer reaches the level's distance, while the road goes on bending (seed 5 comes to Bottom).
+        g.Run("touch btn down 0 100", "wait 0.5", "touch btn up 0 100", "wait 20");
+        var bend = g.Get("GameContext", "Controller._curve.Bend");
+        g.Run("wait 20");
+        Assert.NotEqual(bend, g.Get("GameContext", "Controller._curve.Bend"));
+        var end = g.Run("wait 20", "screen");
         Assert.Contains("txt_ribbon \"Meadow: level 4 complete!\"", end);
         Assert.DoesNotContain("btn_next", end);
         Assert.StartsWith("screen: checkpoints", g.Run("click btn_close", "wait 3", "screen"));

@@ -39,7 +39,7 @@ namespace UnityEngine
     /// coroutine that yields it goes on) by the next frame. Only this machine is reached (the
     /// game's server stand-in); any other host fails as unreachable.
     /// </summary>
-    public class WWW : AsyncOperation
+    public class WWW : AsyncOperation, IDisposable
     {
         private static readonly HttpClient _http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -90,6 +90,13 @@ namespace UnityEngine
                 bool png = bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
                 return png ? new Texture2D(BigEndian(16), BigEndian(20)) : new Texture2D(8, 8);
             }
+        }
+
+        /// <summary>
+        /// The response was read whole in the constructor, so nothing is left to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         private int BigEndian(int at)
