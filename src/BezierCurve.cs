@@ -17,11 +17,11 @@ class BezierCurve
     public Vector3 GetPointAtTime(float t) 
     {
         // (1-t)^3 p0 + 3(1-t)^2 t p1 + 3(1-t) t^2 p2 + t^3 p3; t=0 gives from, t=1 gives to.
-        float cub = 1 - t;
-        float squar = t * t;
-        float squar2 = cub * cub;
-        float cub2 = squar2 * cub;
-        float squar3 = squar * t;
-        return (cub2 * _p[0]) + 3.0f * squar2 * t * _p[1] + 3.0f * cub * squar *  _p[2] + squar3 * _p[3];
+        float u = 1 - t;
+        float tt = t * t;
+        float uu = u * u;
+        float uuu = uu * u;
+        float ttt = tt * t;
+        return (uuu * _p[0]) + 3.0f * uu * t * _p[1] + 3.0f * u * tt *  _p[2] + ttt * _p[3];
     }
 }

@@ -43,10 +43,10 @@ internal class BonusController
 		{
 			if (_pool[i].Visible)
 			{
-				bool flag = _pool[i].DoUpdate(dt);
+				bool expired = _pool[i].DoUpdate(dt);
 				// DoUpdate returning true means the bonus expired, which hides it and raises
 				// OnFinishBonus.
-				if (flag)
+				if (expired)
 				{
 					_pool[i].Visible = false;
 					OnFinishBonus((BonusType)i);

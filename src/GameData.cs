@@ -50,15 +50,15 @@ internal static class GameData
 
 	public static bool Use(Equip eq)
 	{
-		int num = -1;
+		int removedIndex = -1;
 		for (int i = 0; i < Equips.Length; i++)
 		{
 			// Removes only the first match and bubbles its emptied slot to the end while the
 			// others keep their order. For example, using A on [A,B,C,None,None] gives
 			// [B,C,None,None,None]. Returns false when the item is not equipped.
-			if (num != -1 || Equips[i] != eq) continue;
+			if (removedIndex != -1 || Equips[i] != eq) continue;
 			Equips[i] = Equip.None;
-			num = i;
+			removedIndex = i;
 			for (int j = i + 1; j < Equips.Length; j++)
 			{
 				Equip equip = Equips[j];
@@ -69,7 +69,7 @@ internal static class GameData
 			break;
 		}
 
-		return num >= 0;
+		return removedIndex >= 0;
 	}
 
 	public static bool Equiped(Equip eq)

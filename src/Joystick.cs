@@ -41,9 +41,9 @@ class Joystick : MonoBehaviour, IPointerUpHandler, IPointerDownHandler, IDragHan
         AxeX = AxeY = 0f;
     }
 
-    void UpdateVirtualAxes(Vector3 value) 
+    void UpdateVirtualAxes(Vector3 position) 
     {
-        var delta = _startPos - value;
+        var delta = _startPos - position;
         // The y difference is negated so that AxeY ends up positive when the knob is above its
         // start.
         delta.y = -delta.y;		

@@ -69,9 +69,9 @@ class LevelItem : ExtMonoBeh
             _stars[2].fillAmount = score.Rewarded[2] ? 1f : (float)(scores - level.Star2) / (level.Star3 - level.Star2);
         }
 
-        var obj = locked ? _lock.gameObject : _unlock.gameObject;
+        var activeObject = locked ? _lock.gameObject : _unlock.gameObject;
         // The number label is looked up under whichever of the lock or unlock objects is active.
-        _number = Helper.GetChild<Text>(obj, "txt_number");
+        _number = Helper.GetChild<Text>(activeObject, "txt_number");
         _number.text = num.ToString();
         if (!locked)
         {

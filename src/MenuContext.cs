@@ -41,10 +41,10 @@ class MenuContext : ScreenManager
         // once.
         if (!string.IsNullOrEmpty(ReturnScreen))
         {
-            var param = ReturnScreen.Split(';');
-            for (int i = 0; i < param.Length; i++)
+            var screens = ReturnScreen.Split(';');
+            for (int i = 0; i < screens.Length; i++)
             {
-                SwitchScreen(param[i]);
+                SwitchScreen(screens[i]);
             }
 
             ReturnScreen = string.Empty;

@@ -73,8 +73,8 @@ internal class OptionsWnd : GuiScreen
     {
         if (btn == "btn_fb_login")
         {
-            var r = new List<string> { "public_profile" };
-            FB.LogInWithReadPermissions(r, OnLoginFacebook);
+            var permissions = new List<string> { "public_profile" };
+            FB.LogInWithReadPermissions(permissions, OnLoginFacebook);
         } else
         if (btn == "btn_fb_logout")
         {

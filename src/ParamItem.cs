@@ -15,11 +15,11 @@ class ParamItem : ExtMonoBeh
     }
 
     /// <summary>
-    /// n is a localisation key; upgraded has no effect.
+    /// key is a localisation key; upgraded has no effect.
     /// </summary>
-    public void Setup(string n, int val, bool upgraded = false)
+    public void Setup(string key, int val, bool upgraded = false)
     {
-        _name.text = Lang.Get(n);
+        _name.text = Lang.Get(key);
         _val.text = val.ToString();
     }
 }

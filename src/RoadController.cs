@@ -30,8 +30,8 @@ internal class RoadController : RunnerController
 
         for (var i = 0; i < Level.Blocks.Count; i++)
         {
-            var po = ResStorage.GetPrefab("blocks/" + Level.Blocks[i].prefab);
-            var blockView = Helper.Clone<BlockView>(po, null);
+            var prefab = ResStorage.GetPrefab("blocks/" + Level.Blocks[i].prefab);
+            var blockView = Helper.Clone<BlockView>(prefab, null);
             blockView.Visible = true;
             blockView.transform.position = new Vector3(0, 0, Level.Blocks[i].dist);
             _blocks.Add(blockView);

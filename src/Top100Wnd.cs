@@ -110,8 +110,8 @@ internal class Top100Wnd : GuiScreen
     protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_facebook") {
-            var r = new List<string>{"public_profile"};
-            FB.LogInWithReadPermissions(r, OnLoginFacebook);
+            var permissions = new List<string>{"public_profile"};
+            FB.LogInWithReadPermissions(permissions, OnLoginFacebook);
         } else
         if (btn == "btn_facebook_logout") {
             FB.LogOut();

@@ -35,17 +35,17 @@ class ScreenManager : ExtMonoBeh
 
     protected GuiScreen CreateScreen(string scrName)
     {
-        GameObject obj = Resources.Load<GameObject>(PrefabFolder + "/" + scrName);
+        GameObject prefab = Resources.Load<GameObject>(PrefabFolder + "/" + scrName);
         // Falls back to the default folder when PrefabFolder has no such prefab.
-        if (obj == null)
-            obj = Resources.Load<GameObject>("screens/" + scrName);
-        if (obj == null)
+        if (prefab == null)
+            prefab = Resources.Load<GameObject>("screens/" + scrName);
+        if (prefab == null)
         {
             Debug.LogError("screen not found: screens/" + scrName);
             return null;
         }
 
-        GameObject newScreen = Helper.Clone(obj, transform) as GameObject;
+        GameObject newScreen = Helper.Clone(prefab, transform);
         GuiScreen scr = newScreen.GetComponent<GuiScreen>();
         // The name is the cache key that GetScreen matches on.
         scr.name = scrName;
@@ -71,12 +71,12 @@ class ScreenManager : ExtMonoBeh
         // switching back doesn't mean movement among screens.
         if (words[0] == "_back_") return false;
 
-        GuiScreen nexScreen = GetScreen(words[0]);
-        if (nexScreen == null) return false;
+        GuiScreen nextScreen = GetScreen(words[0]);
+        if (nextScreen == null) return false;
 
         // Side effect: the screen is created if needed and hidden.
-        nexScreen.Visible = false;
-        return nexScreen.IsOver;
+        nextScreen.Visible = false;
+        return nextScreen.IsOver;
     }
 
     public void SwitchScreen(string args)
