@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Drives the player's insect: speed from brake, nitro or cruise, steering force from the joystick,
@@ -51,7 +49,7 @@ internal class BeeController
 		_prefab = flyer;
 		PlayerLoader.Loader.Load(_prefab);
 		_view = PlayerLoader.Loader.View;
-		_view.OnTakeBonus = (UnityAction<BonusType>)Delegate.Combine(_view.OnTakeBonus, (UnityAction<BonusType>)OnTakeBonus);
+		_view.OnTakeBonus += OnTakeBonus;
 	}
 
 	public bool Visible
@@ -79,9 +77,9 @@ internal class BeeController
 		// In rain, handling comes from the umbrella value while the umbrella shows, otherwise from
 		// the rain value.
 		float handling = _view.UmbrellaVis ? _umbrellaHandlig : _rainHandling;
-		float num = GameContext.Instance.RainFx.activeSelf ? handling : _handling;
-		_view.SetHorForce(Joystick.AxeX * num);
-		_view.SetVertForce(Joystick.AxeY * num);
+		float curHandling = GameContext.Instance.RainFx.activeSelf ? handling : _handling;
+		_view.SetHorForce(Joystick.AxeX * curHandling);
+		_view.SetVertForce(Joystick.AxeY * curHandling);
 		if (Break)
 		{
 			_velocity -= _break * dt;

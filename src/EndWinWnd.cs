@@ -147,19 +147,19 @@ public class EndWinWnd : GuiScreen {
             int coins = GameData.TakedCoins;
             // Each star's bonus is paid only the first time its threshold is reached. The Rewarded
             // flag set here makes later wins skip it.
-            if (scores >= data.Star1 && levelScores.Rewarded[0] == false)
+            if (scores >= data.Star1 && !levelScores.Rewarded[0])
             {
                 levelScores.Rewarded[0] = true;
                 coins += DataStorage.Params.StarReward[0];
             }
 
-            if (scores >= data.Star2 && levelScores.Rewarded[1] == false)
+            if (scores >= data.Star2 && !levelScores.Rewarded[1])
             {
                 levelScores.Rewarded[1] = true;
                 coins += DataStorage.Params.StarReward[1];
             }
 
-            if (scores >= data.Star3 && levelScores.Rewarded[2] == false)
+            if (scores >= data.Star3 && !levelScores.Rewarded[2])
             {
                 levelScores.Rewarded[2] = true;
                 coins += DataStorage.Params.StarReward[2];

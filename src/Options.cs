@@ -3,7 +3,7 @@ using utils;
 
 public class Options : IWantSave
 {
-    #region Instanais
+    #region Instance
     public static Options Instance { get; private set; }
     #endregion
 

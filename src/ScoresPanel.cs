@@ -24,7 +24,7 @@ class ScoresPanel : ExtMonoBeh
         {
             // Lerp closes a fraction of the gap each frame; when rounding would leave the value
             // unchanged it steps by one so the count never stalls short of the target.
-            float v = Mathf.Lerp((float)_curScores, (float)GameContext.Instance.CurScores, 1 * Time.deltaTime);
+            float v = Mathf.Lerp(_curScores, GameContext.Instance.CurScores, 1 * Time.deltaTime);
             if (Mathf.RoundToInt(v) == _curScores)
                 _curScores++;
             else

@@ -44,7 +44,7 @@ class StarsPanel : ExtMonoBeh
             _curStars = GameData.TakedStars;
 
             // Fill is stars over the third threshold, e.g. 6 of 12 gives 0.5.
-            _progress.fillAmount = (float)_curStars / (float)(GameData.ArcadeMission.Star3);
+            _progress.fillAmount = (float)_curStars / GameData.ArcadeMission.Star3;
             _stars[0].IsOn = _curStars >= GameData.ArcadeMission.Star1;
             _stars[1].IsOn = _curStars >= GameData.ArcadeMission.Star2;
             _stars[2].IsOn = _curStars >= GameData.ArcadeMission.Star3;
