@@ -1,20 +1,21 @@
+using UnityEngine.UI;
+
 /// <summary>
 /// Timed bonus icon whose fill drains from full to empty over the bonus duration.
 /// </summary>
 internal class BonusItem : ExtMonoBeh
 {
 
-    private UnityEngine.UI.Image _bkg;
-    private UnityEngine.UI.Image _progress;
+    private Image _bkg;
+    private Image _progress;
 
     private float _timer;
     private float _duration;
 
     private void Awake()
     {
-        this._bkg = this.GetChild<UnityEngine.UI.Image>("ico_bkg");
-        this._progress = this.GetChild<UnityEngine.UI.Image>("pb");
-        return;
+        this._bkg = this.GetChild<Image>("ico_bkg");
+        this._progress = this.GetChild<Image>("pb");
     }
 
     public void Setup(BonusType bonus)
@@ -25,9 +26,8 @@ internal class BonusItem : ExtMonoBeh
             return;
         }
         // The background uses the "_2" sprite and the fill uses the "_1" sprite of the same bonus.
-        this._bkg.sprite = ResStorage.GetSprite(string.Concat("icons/boost/buster", bonus.ToString(), "_2"));
-        this._progress.sprite = ResStorage.GetSprite(string.Concat("icons/boost/buster", bonus.ToString(), "_1"));
-        return;
+        this._bkg.sprite = ResStorage.GetSprite("icons/boost/buster" + bonus + "_2");
+        this._progress.sprite = ResStorage.GetSprite("icons/boost/buster" + bonus + "_1");
     }
 
     public void Take(float duration)
@@ -36,7 +36,6 @@ internal class BonusItem : ExtMonoBeh
         this._duration = duration;
         this._timer = this._duration;
         this._progress.fillAmount = 1f;
-        return;
     }
 
     /// <summary>

@@ -1,36 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
 /// <summary>
 /// Shop row for one piece of gear, with an optional use button.
 /// </summary>
 internal class BoostItem : ExtMonoBeh
 {
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private Equip _type;
 
-    private UnityEngine.UI.Text _count;
+    private Text _count;
 
-    private UnityEngine.UI.Text _price;
+    private Text _price;
 
-    private UnityEngine.UI.Button _buy;
+    private Button _buy;
 
-    private UnityEngine.UI.Button _use;
+    private Button _use;
 
     private void Awake()
     {
-        this._count = this.GetChild<UnityEngine.UI.Text>("txt_val");
-        this._price = this.GetChild<UnityEngine.UI.Text>("txt_support_coin");
-        this._buy = this.GetChild<UnityEngine.UI.Button>("btn_buy");
-        this._buy.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnBuyClick));
-        this._use = this.GetChild<UnityEngine.UI.Button>("btn_use");
+        this._count = this.GetChild<Text>("txt_val");
+        this._price = this.GetChild<Text>("txt_support_coin");
+        this._buy = this.GetChild<Button>("btn_buy");
+        this._buy.onClick.AddListener(this.OnBuyClick);
+        this._use = this.GetChild<Button>("btn_use");
         if (this._use != null)
         {
-            this._use.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnUseClick));
+            this._use.onClick.AddListener(this.OnUseClick);
         }
         // Overall rows start hidden.
         if (this._type == Equip.Overall)
         {
             this.Visible = false;
         }
-        return;
     }
 
     /// <summary>
@@ -66,7 +68,6 @@ internal class BoostItem : ExtMonoBeh
         {
             GameData.Equips[index] = Equip.Overall;
         }
-        return;
     }
 
     private void OnBuyClick()
@@ -144,8 +145,7 @@ internal class BoostItem : ExtMonoBeh
         if (this._use != null)
         {
             // Use and buy are never shown together.
-            this._use.gameObject.SetActive(this._buy.gameObject.activeSelf == false);
+            this._use.gameObject.SetActive(!this._buy.gameObject.activeSelf);
         }
-        return;
     }
 }

@@ -1,7 +1,9 @@
+using UnityEngine.UI;
+
 internal class CoinsPanel : ExtMonoBeh
 {
 
-    private UnityEngine.UI.Text _coins;
+    private Text _coins;
 
     /// <summary>
     /// Starting at -1 makes the first Update redraw the label.
@@ -12,8 +14,7 @@ internal class CoinsPanel : ExtMonoBeh
 
     private void Awake()
     {
-        this._coins = this.GetChild<UnityEngine.UI.Text>("txt_coin");
-        return;
+        this._coins = this.GetChild<Text>("txt_coin");
     }
 
     private void Update()
@@ -32,8 +33,7 @@ internal class CoinsPanel : ExtMonoBeh
         }
         else
         {
-            this._coins.text = string.Concat("+", GameData.TakedCoins.ToString());
+            this._coins.text = "+" + GameData.TakedCoins;
         }
-        return;
     }
 }

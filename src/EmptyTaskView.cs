@@ -1,11 +1,14 @@
+using UnityEngine.UI;
+using UnityEngine.Events;
+
 /// <summary>
 /// Shows the time left until a new task or arcade task is available.
 /// </summary>
 internal class EmptyTaskView : ExtMonoBeh
 {
-    private UnityEngine.UI.Text _timer;
+    private Text _timer;
 
-    private UnityEngine.UI.Text _speedupPrice;
+    private Text _speedupPrice;
 
     private UserTask _task;
 
@@ -14,27 +17,25 @@ internal class EmptyTaskView : ExtMonoBeh
     /// <summary>
     /// The default no-op handlers let Invoke run even when nothing subscribed.
     /// </summary>
-    public UnityEngine.Events.UnityAction OnSpeedupTask = new UnityEngine.Events.UnityAction(() => { });
+    public UnityAction OnSpeedupTask = () => { };
 
-    public UnityEngine.Events.UnityAction OnRefreshTask = new UnityEngine.Events.UnityAction(() => { });
+    public UnityAction OnRefreshTask = () => { };
 
     private void Awake()
     {
-        this._timer = this.GetChild<UnityEngine.UI.Text>("txt_time");
-        this._speedupPrice = this.GetChild<UnityEngine.UI.Text>("txt_price");
+        this._timer = this.GetChild<Text>("txt_time");
+        this._speedupPrice = this.GetChild<Text>("txt_price");
         // The speedup button is optional.
-        UnityEngine.UI.Button button = this.GetChild<UnityEngine.UI.Button>("btn_get");
+        Button button = this.GetChild<Button>("btn_get");
         if (button != null)
         {
-            button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnSpeedup));
+            button.onClick.AddListener(this.OnSpeedup);
         }
-        return;
     }
 
     private void OnSpeedup()
     {
         this.OnSpeedupTask.Invoke();
-        return;
     }
 
     public void Setup(UserTask task)
@@ -43,7 +44,6 @@ internal class EmptyTaskView : ExtMonoBeh
         this._speedupPrice.text = DataStorage.Params.TaskSpeedupPrice.ToString();
         // Draws the timer right away instead of waiting for the next frame.
         this.Update();
-        return;
     }
 
     public void Setup(UserArcadeTask task)
@@ -51,14 +51,13 @@ internal class EmptyTaskView : ExtMonoBeh
         this._arcade = task;
         this._speedupPrice.text = DataStorage.Params.TaskSpeedupPrice.ToString();
         this.Update();
-        return;
     }
 
     private void Update()
     {
         if (this._task != null)
         {
-            if (this._task.Timer > (long)Helper.TimeStamp)
+            if (this._task.Timer > Helper.TimeStamp)
             {
                 this._timer.text = Helper.GetDottedTimeSpan(this._task.Timer);
             }
@@ -73,7 +72,7 @@ internal class EmptyTaskView : ExtMonoBeh
         // If both tasks are set, the arcade timer's text wins.
         if (this._arcade != null)
         {
-            if (this._arcade.Timer > (long)Helper.TimeStamp)
+            if (this._arcade.Timer > Helper.TimeStamp)
             {
                 this._timer.text = Helper.GetDottedTimeSpan(this._arcade.Timer);
             }
@@ -83,6 +82,5 @@ internal class EmptyTaskView : ExtMonoBeh
                 this.OnRefreshTask.Invoke();
             }
         }
-        return;
     }
 }

@@ -1,25 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
 internal class LooseItem : ExtMonoBeh
 {
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private LooseItemType _type;
 
-    private UnityEngine.UI.Text _price;
+    private Text _price;
 
     /// <summary>
     /// OnLoose has no default, so it must be assigned before a click.
     /// </summary>
-    public UnityEngine.Events.UnityAction<LooseItemType> OnLoose;
+    public UnityAction<LooseItemType> OnLoose;
 
     private void Awake()
     {
-        this._price = this.GetChild<UnityEngine.UI.Text>("txt_price");
+        this._price = this.GetChild<Text>("txt_price");
 
-        var button = this.GetComponentInChildren<UnityEngine.UI.Button>();
+        var button = this.GetComponentInChildren<Button>();
         if (button != null)
         {
-            button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClick));
+            button.onClick.AddListener(this.OnClick);
         }
-        return;
     }
 
     private void OnClick()
@@ -31,11 +34,10 @@ internal class LooseItem : ExtMonoBeh
         else
         {
             // For the ad option, OnLoose fires only from the video callback.
-            AdsManager.ShowVideo(new UnityEngine.Events.UnityAction(this.OnVideoFinished));
+            AdsManager.ShowVideo(this.OnVideoFinished);
             // Refresh here hides the ad option again when the ad flag or loaded ad is gone.
             this.Refresh();
         }
-        return;
     }
 
     private void OnVideoFinished()
@@ -43,7 +45,6 @@ internal class LooseItem : ExtMonoBeh
         this.OnLoose.Invoke(this._type);
         // Clearing the flag leaves ad continuation unavailable until it is set again.
         GameData.HaveAdvContinue = false;
-        return;
     }
 
     public void Refresh()
@@ -56,8 +57,7 @@ internal class LooseItem : ExtMonoBeh
         }
         if (this._type == LooseItemType.ContinueAd)
         {
-            this.Visible = GameData.HaveAdvContinue != false && AdsManager.IsVadLoaded != false;
+            this.Visible = GameData.HaveAdvContinue && AdsManager.IsVadLoaded;
         }
-        return;
     }
 }
