@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,32 +37,32 @@ internal class MapWnd : GuiScreen
     {
         base.OnStart();
 
-        MapPicContainer action = this.GetChild<MapPicContainer>("action");
+        MapPicContainer pic = this.GetChild<MapPicContainer>("action");
 
-        if (action != null)
+        if (pic != null)
         {
-            _mapPics.Add(action);
+            _mapPics.Add(pic);
         }
 
-        action = this.GetChild<MapPicContainer>("task");
+        pic = this.GetChild<MapPicContainer>("task");
 
-        if (action != null)
+        if (pic != null)
         {
-            _mapPics.Add(action);
+            _mapPics.Add(pic);
         }
 
         // Map pictures must be numbered without gaps, since the scan stops at the first missing
         // "map" + i.
-        Int32 i = 0;
+        int i = 0;
 
-        action = this.GetChild<MapPicContainer>("map" + i);
+        pic = this.GetChild<MapPicContainer>("map" + i);
 
-        while (action != null)
+        while (pic != null)
         {
-            _mapPics.Add(action);
+            _mapPics.Add(pic);
 
             i++;
-            action = this.GetChild<MapPicContainer>("map" + i);
+            pic = this.GetChild<MapPicContainer>("map" + i);
         }
 
         _sets = GetComponentsInChildren<SetItem>();
@@ -99,7 +98,7 @@ internal class MapWnd : GuiScreen
         }
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         // A click that ends a drag is swallowed so swiping over a button does not also press it.
         if (_wasDrag)
@@ -167,11 +166,11 @@ internal class MapWnd : GuiScreen
         }
         else
         {
-            Int32 max = 0;
+            int max = 0;
 
             // The picture with the highest Position is the one nearest the centre; it becomes the
             // new selection.
-            for (Int32 i = 1; i < _mapPics.Count; ++i)
+            for (int i = 1; i < _mapPics.Count; ++i)
             {
                 if (_mapPics[i].Position > _mapPics[max].Position)
                     max = i;
@@ -183,7 +182,7 @@ internal class MapWnd : GuiScreen
             {
                 // Lerp from 0 gives sign * deltaTime, a fixed step toward centre of _itemsDist per
                 // second.
-                Single d = Mathf.Lerp(0, 1 * Mathf.Sign(_mapPics[max].transform.localPosition.x), Time.deltaTime);
+                float d = Mathf.Lerp(0, 1 * Mathf.Sign(_mapPics[max].transform.localPosition.x), Time.deltaTime);
 
                 this.Move(d);
             }
@@ -196,21 +195,21 @@ internal class MapWnd : GuiScreen
     /// dist is in items: layers move 100, 50.5 and 20.2 units per item for parallax; pictures move
     /// _itemsDist per item.
     /// </summary>
-    private void Move(Single dist)
+    private void Move(float dist)
     {
-        Vector3 pos1 = _near.localPosition;
-        pos1.x -= dist * 100;
-        _near.localPosition = pos1;
+        Vector3 pos = _near.localPosition;
+        pos.x -= dist * 100;
+        _near.localPosition = pos;
 
-        pos1 = _middle.localPosition;
-        pos1.x -= dist * 50.5f;
-        _middle.localPosition = pos1;
+        pos = _middle.localPosition;
+        pos.x -= dist * 50.5f;
+        _middle.localPosition = pos;
 
-        pos1 = _far.localPosition;
-        pos1.x -= dist * 20.2f;
-        _far.localPosition = pos1;
+        pos = _far.localPosition;
+        pos.x -= dist * 20.2f;
+        _far.localPosition = pos;
 
-        for (Int32 i = 0; i < _mapPics.Count; ++i)
+        for (int i = 0; i < _mapPics.Count; ++i)
         {
             var t = _mapPics[i].transform.localPosition;
 
@@ -220,7 +219,7 @@ internal class MapWnd : GuiScreen
 
             // Position falls linearly from 1 at centre to 0 at one item away, e.g. x = 250 gives
             // 0.5.
-            Single alpha = Mathf.Abs(Mathf.RoundToInt(t.x) / (Single)_itemsDist);
+            float alpha = Mathf.Abs(Mathf.RoundToInt(t.x) / _itemsDist);
 
             alpha = Mathf.Clamp(alpha, 0, 1);
 

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -58,7 +57,7 @@ internal class MenuWnd : GuiScreen
             _bestScore.text = string.Format(Lang.Get("txt_val_score"), scores.Scores);
         }
 
-        Int32 tasks = 0;
+        int tasks = 0;
 
         // Survival tasks count as done when Progress reaches Value; arcade tasks count when their
         // Timer is 0.
@@ -88,7 +87,7 @@ internal class MenuWnd : GuiScreen
         AdsManager.HideBanner();
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_solmerex")
         {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -63,7 +62,7 @@ internal class MsgWnd : GuiScreen
         }
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_ok")
         {

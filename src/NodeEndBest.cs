@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -27,7 +26,7 @@ class NodeEndBest : GuiScreen
         _bestScore.text = GameData.Scores.ToString();
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_hide_best")
         {

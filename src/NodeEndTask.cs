@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,7 +22,7 @@ internal class NodeEndTask : GuiScreen
 
         _task = this.GetChild<ProgressTaskView>("fon_lock");
 
-        for (Int32 i = 0; i < _looseItems.Length; ++i)
+        for (int i = 0; i < _looseItems.Length; ++i)
         {
             _looseItems[i] = this.GetChild<LooseItem>("item" + i);
             _looseItems[i].OnLoose += this.OnLoose;
@@ -70,7 +69,7 @@ internal class NodeEndTask : GuiScreen
         }
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_menu")
         {

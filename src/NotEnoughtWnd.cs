@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +31,7 @@ class NotEnoughtWnd : GuiScreen
         _value.text = ShowParam.ToString();
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_ok")
         {

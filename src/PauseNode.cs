@@ -1,4 +1,3 @@
-using System;
 
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +20,7 @@ internal class PauseNode : GuiScreen
         _game = (GameWnd)Parent;
     }
 
-    protected override void OnBtnClick(String btn, ClickAction action)
+    protected override void OnBtnClick(string btn, ClickAction action)
     {
         if (btn == "btn_equip")
         {

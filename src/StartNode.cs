@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -57,7 +56,7 @@ internal class StartNode : GuiScreen
             _achievIcon.sprite = ResStorage.GetSprite("icons/achievs/" + lvl.Achiev);
             _achievDesc.text = string.Format(Lang.Get("achiev_" + lvl.Achiev), lvl.AchievVal);
             _achievDesc.gameObject.SetActive(true);
-            Boolean achiev = DataStorage.Player.GetScores(lvl.Name).IsComplete;
+            bool achiev = DataStorage.Player.GetScores(lvl.Name).IsComplete;
             // A null material falls back to the default, showing the icon in colour once the level
             // is complete.
             _achievIcon.material = achiev ? null : _grayscale;
